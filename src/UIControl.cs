@@ -75,9 +75,11 @@ namespace PostFilterUI
 				}
 
 
+				// A name already listed for another file gets this file's name added, so each
+				// file is listed and mapped under its own name.
+				if( effectfiles.ContainsKey(name) )
+				{	name = name + " (" + System.IO.Path.GetFileName(filepath) + ")";	}
 				comboBoxEffect.Items.Add(name);
-				// Hashtable.Add throws on a repeated name or path; the catch then skips both
-				// mappings, though the name is already listed.
 				effectfiles.Add(name ,filepath );
 				effectnames.Add(filepath ,name);
 			}

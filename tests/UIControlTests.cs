@@ -97,6 +97,18 @@ namespace PostFilterUI.Tests
 			Assert.Equal("<Plugin Type=\"PostFilter\" />", ui.Config);
 			ComboBox(control).SelectedItem = "Sepia";
 			Assert.Equal("<Plugin Type=\"PostFilter\" Effect=\"" + path + "\" />", ui.Config);
+
+			string other = Effect("Warm.xml", "<Effect Display=\"Sepia\" />");
+			control = Create();
+			ui = (DXCTPlugin.IUIControl)control;
+			string[] configs = new string[2];
+			for(int i = 0; i < 2; i++)
+			{
+				ComboBox(control).SelectedIndex = i;
+				configs[i] = ui.Config;
+			}
+			Assert.Contains("<Plugin Type=\"PostFilter\" Effect=\"" + path + "\" />", configs);
+			Assert.Contains("<Plugin Type=\"PostFilter\" Effect=\"" + other + "\" />", configs);
 		}
 
 		[Fact]
