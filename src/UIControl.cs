@@ -123,8 +123,8 @@ namespace PostFilterUI
 				System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
 				xmldoc.XmlResolver = null;
 				xmldoc.LoadXml(xml);
-				System.Xml.XmlElement pi = xmldoc.DocumentElement;
-				if( pi == null )
+				System.Xml.XmlElement plugin = xmldoc.DocumentElement;
+				if( plugin == null )
 				{
 					return;
 				}
@@ -132,7 +132,7 @@ namespace PostFilterUI
 				
 				// An absent Effect yields an empty string, which matches no path, so the selection
 				// is kept.
-				string effect_file = pi.GetAttribute("Effect");
+				string effect_file = plugin.GetAttribute("Effect");
 
 				SetEffect(effect_file);
 			}
@@ -143,15 +143,15 @@ namespace PostFilterUI
 		protected string GetXmlConfig()
 		{
 			System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
-			System.Xml.XmlElement pi = xmldoc.CreateElement("Plugin");
-			pi.SetAttribute("Type","PostFilter");
+			System.Xml.XmlElement plugin = xmldoc.CreateElement("Plugin");
+			plugin.SetAttribute("Type","PostFilter");
 
 			string file = GetCurrentFile();
 			// With nothing selected Effect is left out, giving <Plugin Type="PostFilter" />.
 			if( file.Length > 0 )
-			{	pi.SetAttribute("Effect",file);	}
+			{	plugin.SetAttribute("Effect",file);	}
 
-			xmldoc.AppendChild(pi);
+			xmldoc.AppendChild(plugin);
 
 			return xmldoc.InnerXml;
 		}
